@@ -138,4 +138,10 @@ namespace MagicRevamp
             }
         }
     }
+
+    public enum Toggle
+    {
+        Off = 0,
+        On = 1
+    }
 }

@@ -1,5 +1,4 @@
 using BepInEx.Configuration;
-using MagicRevamp.Modules.MagicRevampModule;
 using System.Collections.Generic;
 using UnityEngine;
 
