@@ -70,6 +70,7 @@ public static class Program
                 int frames = 0;
                 do EngineLoop.Step();
                 while (++frames < 5000 && s_player.transform.position.y > 0f);
+                EngineLoop.Step();
                 Console.WriteLine($"Landed after {frames} frames, health {s_player.GetHealth():0.#}");
                 break;
             case "spawn":
@@ -120,6 +121,11 @@ public static class Program
         foreach (Component c in go.GetComponents<Component>())
         {
             Console.WriteLine($"{indent}{c.GetType().Name}");
+            if (c is Transform t)
+            {
+                Console.WriteLine($"{indent}  position: {t.position}, scale: {t.localScale}");
+                continue;
+            }
             var members = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.DeclaringType.Namespace != "UnityEngine")
                 .Select(f => (f.Name, f.GetValue(c)))
                 .Concat(c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
@@ -142,7 +148,7 @@ public static class Program
         {
             case null: return "null";
             case string s: return $"\"{s}\"";
-            case Material m: return $"{m.name} ({m.shader.name}, {(Shader.Find(m.shader.name) == m.shader ? "game's shader" : "bundle's shader")})";
+            case Material m: return $"{m.name} ({m.shader.name}, {(Shader.Find(m.shader.name) == m.shader ? "game's shader" : "bundle's shader")}, colour {m.color})";
             case UnityEngine.Object o: return o ? o.name : "null";
             case IFormattable f when value.GetType().IsPrimitive || value is Enum: return f.ToString(null, CultureInfo.InvariantCulture);
             case IEnumerable e when value is not IDictionary: return "[" + string.Join(", ", e.Cast<object>().Select(x => Format(x, depth + 1))) + "]";
@@ -162,7 +168,7 @@ public static class Program
         Console.WriteLine($"Weapon {Localization.instance.Localize(weapon.m_shared.m_name)}, ammo {(ammo == null ? "none" : Localization.instance.Localize(ammo.m_shared.m_name) + " x" + ammo.m_stack)}");
         foreach (ItemDrop.ItemData i in s_player.GetInventory().GetAllItems())
             Console.WriteLine($"  {i.m_gridPos} {i.m_dropPrefab.name} x{i.m_stack} ({Localization.instance.Localize(i.m_shared.m_name)}){(s_player.IsItemEquiped(i) ? " equipped" : "")}");
-        Console.WriteLine("Status effects: " + string.Join(", ", s_player.GetSEMan().GetStatusEffects().Select(se => $"{se.name} {se.GetRemaningTime():0.#}s left")));
+        Console.WriteLine("Status effects: " + string.Join(", ", s_player.GetSEMan().GetStatusEffects().Select(se => $"{se.name}{(se.m_ttl > 0f ? $" {se.GetRemaningTime():0.#}s left" : "")}")));
         Console.WriteLine($"Spell HUD: text \"{HudPatch._spellHudText.text}\" {HudPatch._spellHudText.color}, shown {HudPatch._SpellHud.activeSelf}, " +
                           $"crosshair shown {HudPatch._SpellPanel.activeSelf} {HudPatch._SpellPanel.GetComponent<Image>().color}, game crosshair {Hud.instance.m_crosshair.color}");
     }

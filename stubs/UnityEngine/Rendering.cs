@@ -8,16 +8,15 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        private static readonly Dictionary<string, Shader> s_game = new();
+        /// <summary>The shaders that the game's build carries.</summary>
+        private static readonly Dictionary<string, Shader> s_game =
+            new[] { "Standard", "Custom/Creature", "Custom/Piece", "Custom/Player" }.ToDictionary(n => n, n => new Shader(n));
 
         /// <summary>A shader that only a bundle carries; Shader.Find does not know it.</summary>
         public Shader(string name) => this.name = name;
 
         /// <summary>The game's own shader of that name, or null.</summary>
         public static Shader Find(string name) => s_game.TryGetValue(name, out Shader s) ? s : null;
-
-        /// <summary>Makes a shader that the game has, so that Find answers it.</summary>
-        internal static Shader Game(string name) => s_game.TryGetValue(name, out Shader s) ? s : s_game[name] = new Shader(name);
     }
 
     public class Material : Object

@@ -36,10 +36,8 @@ public static class World
     public static Player Start(Vector3 spawnPoint)
     {
         SceneManager.LoadScene("main");
-        Shader creatureShader = Shader.Game("Custom/Creature");
-        Shader.Game("Custom/Piece");
-        Shader.Game("Custom/Player");
-        Shader lit = Shader.Game("Standard");
+        Shader creatureShader = Shader.Find("Custom/Creature");
+        Shader lit = Shader.Find("Standard");
 
         var items = s_materials.Select(name => Item(name, ItemDrop.ItemData.ItemType.Material, 50)).ToList();
         GameObject hammer = Item("Hammer", ItemDrop.ItemData.ItemType.Tool, 1);
