@@ -39,6 +39,7 @@ namespace MagicRevamp
         public static ConfigEntry<int> _essencesStackSize;
         public static ConfigEntry<int> _paperStackSize;
         public static Plugin _instance;
+        private static FileSystemWatcher _watcher;
 
         /// <summary>
         /// Binds a config entry and registers it with ServerSync. The description gets a suffix
@@ -55,7 +56,8 @@ namespace MagicRevamp
         {
             // The watcher is filtered to this config file name only. Edits to other BepInEx
             // configs never trigger a reload.
-            FileSystemWatcher watcher = new FileSystemWatcher(Paths.ConfigPath, configFileName);
+            // Kept in a field: an unreferenced watcher can be collected, and the reloads stop.
+            FileSystemWatcher watcher = _watcher = new FileSystemWatcher(Paths.ConfigPath, configFileName);
             watcher.Changed += OnConfigChanged;
             watcher.Created += OnConfigChanged;
             watcher.Renamed += OnConfigChanged;
