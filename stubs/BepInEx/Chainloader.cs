@@ -34,8 +34,15 @@ public static class Chainloader
                 }
                 var info = new PluginInfo { Metadata = metadata };
                 PluginInfos[metadata.GUID] = info;
-                info.Instance = (BaseUnityPlugin)_manager.AddComponent(type);
-                started.Add(info.Instance);
+                try
+                {
+                    info.Instance = (BaseUnityPlugin)_manager.AddComponent(type);
+                    started.Add(info.Instance);
+                }
+                catch (System.Exception e)
+                {
+                    Logging.Logger.CreateLogSource("BepInEx").LogError($"Error loading [{metadata.Name} {metadata.Version}]: {e.GetBaseException()}");
+                }
             }
         }
         return started;

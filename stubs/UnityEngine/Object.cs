@@ -15,7 +15,11 @@ public class Object
     internal bool destroyed;
     internal static readonly List<Object> all = new();
 
-    public Object() => all.Add(this);
+    /// <summary>A component counts once it is on its object.</summary>
+    public Object()
+    {
+        if (this is not Component) all.Add(this);
+    }
 
     public virtual string name { get => _name; set => _name = value; }
 
@@ -197,6 +201,7 @@ public sealed class GameObject : Object
         transform = rect ? new RectTransform() : new Transform();
         transform._go = this;
         components.Add(transform);
+        all.Add(transform);
     }
 
     /// <summary>Makes a prefab: an object that stays dormant until it is instantiated.</summary>
@@ -232,6 +237,7 @@ public sealed class GameObject : Object
         if (type == typeof(RectTransform) && transform is not RectTransform)
         {
             var rect = new RectTransform { _go = this, _parent = transform._parent };
+            all.Add(rect);
             rect._children.AddRange(transform._children);
             foreach (Transform child in rect._children) child._parent = rect;
             int index = transform._parent?._children.IndexOf(transform) ?? -1;
@@ -239,12 +245,14 @@ public sealed class GameObject : Object
             rect.localPosition = transform.localPosition;
             components[components.IndexOf(transform)] = rect;
             transform.destroyed = true;
+            all.Remove(transform);
             transform = rect;
             return rect;
         }
         var component = (Component)Activator.CreateInstance(type)!;
         component._go = this;
         components.Add(component);
+        all.Add(component);
         if (activeInHierarchy) component.Wake();
         return component;
     }
