@@ -44,7 +44,6 @@ public static class EngineLoop
         foreach (MonoBehaviour b in Live<MonoBehaviour>()) Call(b, "FixedUpdate");
         foreach (Rigidbody body in Object.all.OfType<Rigidbody>().Where(r => r && r.gameObject.activeInHierarchy).ToList()) body.Step(Time.fixedDeltaTime);
         foreach (MonoBehaviour b in Live<MonoBehaviour>()) Call(b, "Update");
-        foreach (MonoBehaviour b in Live<MonoBehaviour>()) Call(b, "LateUpdate");
 
         foreach (Coroutine c in coroutines.ToList())
             if (!c.Step()) coroutines.Remove(c);
