@@ -134,7 +134,7 @@ namespace MagicRevamp
             }
             Player player = Player.m_localPlayer;
             // TakeInput blocks cycling while chat, inventory or other UI has focus.
-            if (Input.GetKeyDown(_cycleSpell.Value) && player.TakeInput())
+            if (Input.GetKeyDown(_cycleSpell.Value) && player != null && player.TakeInput())
             {
                 CycleSpells.CycleSpell();
             }

@@ -71,7 +71,7 @@ public class Floater : MonoBehaviour
         m_body.AddForceAtPosition(vector2 * m_balanceForceFraction, vector, ForceMode.VelocityChange);
         m_body.AddForceAtPosition(vector2, worldCenterOfMass, ForceMode.VelocityChange);
         m_body.velocity -= m_body.velocity * (m_damping * num);
-        m_body.angularVelocity -= m_body.velocity * (m_damping * num);
+        m_body.angularVelocity -= m_body.angularVelocity * (m_damping * num);
         m_body.mass = 10f;
         m_body.drag = 50f;
         m_body.angularDrag = 0.01f;

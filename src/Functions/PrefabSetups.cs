@@ -723,7 +723,7 @@ public static class PrefabSetups
         lightningScroll1.RequiredItems.Add("BMR_PaperLow", 10);
         lightningScroll1.RequiredItems.Add("BMR_LightningEssence", 5);
         lightningScroll1.Configurable = Configurability.Full;
-        lightningScroll1.DropsFrom.Add("Greyling", 0.15f, 1, 1, true);
+        lightningScroll1.DropsFrom.Add("Deer", 0.15f, 1, 1, true);
         lightningScroll1.DropsFrom.Add("Eikthyr", 0.2f, 2, 3, true);
         lightningScroll1.Prefab.AddEffect();
         StatsSetup.LightningScroll1(lightningScroll1.Prefab.GetComponent<ItemDrop>().m_itemData);

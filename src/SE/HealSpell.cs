@@ -17,28 +17,28 @@ namespace MagicRevamp.SE
             // Heal amount shown per tick is total / (duration / interval). With defaults, 100 / (4
             // / 0.5) = 12.5, floored to 12.
             m_tooltip = $"Heal Amount: <color=orange>{Mathf.FloorToInt(m_healthOverTime / (m_healthOverTimeDuration / m_healthOverTimeInterval))}</color>" +
-                $"\nDuration: <color=orange>{m_healthOverTimeDuration}m/s</color>" +
+                $"\nDuration: <color=orange>{m_healthOverTimeDuration}s</color>" +
                 $"\nInterval: <color=orange>{m_healthOverTimeInterval}</color>";
         }
         public void SetHealthOverTime(float value)
         {
             m_healthOverTime = value;
             m_tooltip = $"Heal Amount: <color=orange>{Mathf.FloorToInt(m_healthOverTime / (m_healthOverTimeDuration / m_healthOverTimeInterval))}</color>" +
-                $"\nDuration: <color=orange>{m_healthOverTimeDuration}m/s</color>" +
+                $"\nDuration: <color=orange>{m_healthOverTimeDuration}s</color>" +
                 $"\nInterval: <color=orange>{m_healthOverTimeInterval}</color>";
         }
         public void SetDuration(float value)
         {
             m_healthOverTimeDuration = value;
             m_tooltip = $"Heal Amount: <color=orange>{Mathf.FloorToInt(m_healthOverTime / (m_healthOverTimeDuration / m_healthOverTimeInterval))}</color>" +
-                $"\nDuration: <color=orange>{m_healthOverTimeDuration}m/s</color>" +
+                $"\nDuration: <color=orange>{m_healthOverTimeDuration}s</color>" +
                 $"\nInterval: <color=orange>{m_healthOverTimeInterval}</color>";
         }
         public void SetInterval(float value)
         {
             m_healthOverTimeInterval = value;
             m_tooltip = $"Heal Amount: <color=orange>{Mathf.FloorToInt(m_healthOverTime / (m_healthOverTimeDuration / m_healthOverTimeInterval))}</color>" +
-                $"\nDuration: <color=orange>{m_healthOverTimeDuration}m/s</color>" +
+                $"\nDuration: <color=orange>{m_healthOverTimeDuration}s</color>" +
                 $"\nInterval: <color=orange>{m_healthOverTimeInterval}</color>";
         }
         public override void Setup(Character character)

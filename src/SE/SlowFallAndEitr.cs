@@ -15,7 +15,7 @@ namespace MagicRevamp.SE
             m_name = "Slow Fall";
             m_tooltip = $"$bmr_featherfall_tooltip" +
                  $"\nLimit fall speed: <color=orange>{m_maxFallSpeed}m/s</color>" +
-                 $"\nFall damage: <color=orange>{m_fallDamageModifier}%</color>" +
+                 $"\nFall damage: <color=orange>{m_fallDamageModifier * 100f}%</color>" +
                  $"\nEitr: <color=orange>+{m_eitr}</color>";
             m_icon = Resources.FindObjectsOfTypeAll<Sprite>().FirstOrDefault((Sprite x) => x.name == "SlowFall");
         }
@@ -25,7 +25,7 @@ namespace MagicRevamp.SE
             this.m_eitr = eitr;
             this.m_tooltip = $"$bmr_featherfall_tooltip" +
                  $"\nLimit fall speed: <color=orange>{m_maxFallSpeed}m/s</color>" +
-                 $"\nFall damage: <color=orange>{m_fallDamageModifier}%</color>" +
+                 $"\nFall damage: <color=orange>{m_fallDamageModifier * 100f}%</color>" +
                  $"\nEitr: <color=orange>+{m_eitr}</color>";
         }
 
