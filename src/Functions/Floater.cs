@@ -39,16 +39,16 @@ public class Floater : MonoBehaviour
             return;
         }
 
-        Vector3 vector = transform.position;
-        vector.y = groundHeight + 1f;
-        transform.position = vector;
-        Rigidbody component = GetComponent<Rigidbody>();
-        if ((bool)component)
+        Vector3 position = transform.position;
+        position.y = groundHeight + 1f;
+        transform.position = position;
+        Rigidbody body = GetComponent<Rigidbody>();
+        if (body)
         {
-            component.velocity = Vector3.zero;
+            body.velocity = Vector3.zero;
         }
 
-        ZLog.Log((object)("Moved up item " + gameObject.name));
+        ZLog.Log("Moved up item " + gameObject.name);
     }
 
     public void FixedUpdate()
@@ -58,20 +58,20 @@ public class Floater : MonoBehaviour
             return;
         }
 
-        float fDepth = GetFloatDepth();
-        Vector3 vector = m_collider.ClosestPoint(transform.position + Vector3.down * 3f);
+        float depth = GetFloatDepth();
+        Vector3 bottomPoint = m_collider.ClosestPoint(transform.position + Vector3.down * 3f);
         Vector3 worldCenterOfMass = m_body.worldCenterOfMass;
         // Lift scales with height, e.g. depth 0.25 over distance 0.5 gives half force, capped at
         // full.
-        float num = Mathf.Clamp01(Mathf.Abs(fDepth / m_forceDistance));
+        float forceFactor = Mathf.Clamp01(Mathf.Abs(depth / m_forceDistance));
         // Scaled by fixedDeltaTime*50 so the impulse per second matches a 50 Hz physics step.
-        Vector3 vector2 = Vector3.up * (m_force * num * (Time.fixedDeltaTime * 50f));
+        Vector3 lift = Vector3.up * (m_force * forceFactor * (Time.fixedDeltaTime * 50f));
         m_body.WakeUp();
         m_body.useGravity = true;
-        m_body.AddForceAtPosition(vector2 * m_balanceForceFraction, vector, ForceMode.VelocityChange);
-        m_body.AddForceAtPosition(vector2, worldCenterOfMass, ForceMode.VelocityChange);
-        m_body.velocity -= m_body.velocity * (m_damping * num);
-        m_body.angularVelocity -= m_body.angularVelocity * (m_damping * num);
+        m_body.AddForceAtPosition(lift * m_balanceForceFraction, bottomPoint, ForceMode.VelocityChange);
+        m_body.AddForceAtPosition(lift, worldCenterOfMass, ForceMode.VelocityChange);
+        m_body.velocity -= m_body.velocity * (m_damping * forceFactor);
+        m_body.angularVelocity -= m_body.angularVelocity * (m_damping * forceFactor);
         m_body.mass = 10f;
         m_body.drag = 50f;
         m_body.angularDrag = 0.01f;

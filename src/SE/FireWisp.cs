@@ -63,35 +63,35 @@ namespace MagicRevamp.SE
                 return;
             }
             bool underRoof = this.IsUnderRoof();
-            Vector3 position2 = this.m_character.transform.position;
-            Vector3 position3 = this.m_wispInstance.transform.position;
+            Vector3 characterPosition = this.m_character.transform.position;
+            Vector3 wispPosition = this.m_wispInstance.transform.position;
             // Indoors the wisp hovers lower (2.1 m instead of 3.5 m) and wobbles less (0.2 instead
             // of 1.5), to stay inside the room.
-            Vector3 vector = underRoof ? this.m_offsetInterior : this.m_offset;
-            float num = underRoof ? this.m_noiseDistanceInterior : this.m_noiseDistance;
+            Vector3 offset = underRoof ? this.m_offsetInterior : this.m_offset;
+            float noiseDistance = underRoof ? this.m_noiseDistanceInterior : this.m_noiseDistance;
             // TransformVector rotates the offset with the character, so the wisp stays on the same
             // side as the character turns.
-            Vector3 vector2 = position2 + this.m_character.transform.TransformVector(vector);
-            float num2 = Time.time * this.m_noiseSpeed;
+            Vector3 targetPosition = characterPosition + this.m_character.transform.TransformVector(offset);
+            float noiseTime = Time.time * this.m_noiseSpeed;
             // Different sin/cos frequencies (4, 2, 5) give a non-repeating looking drift. Vertical
             // sway is scaled to 40 % of the horizontal.
-            vector2 += new Vector3(Mathf.Sin(num2 * 4f), Mathf.Sin(num2 * 2f) * this.m_noiseDistanceYScale, Mathf.Cos(num2 * 5f)) * num;
-            float num3 = Vector3.Distance(vector2, position3);
+            targetPosition += new Vector3(Mathf.Sin(noiseTime * 4f), Mathf.Sin(noiseTime * 2f) * this.m_noiseDistanceYScale, Mathf.Cos(noiseTime * 5f)) * noiseDistance;
+            float distance = Vector3.Distance(targetPosition, wispPosition);
             // If the wisp is more than 12 m away (2 × 6), for example after a teleport, it snaps
             // to the target. Between 6 and 12 m it is pulled to the 6 m boundary.
-            if (num3 > this.m_maxDistance * 2f)
+            if (distance > this.m_maxDistance * 2f)
             {
-                position3 = vector2;
+                wispPosition = targetPosition;
             }
-            else if (num3 > this.m_maxDistance)
+            else if (distance > this.m_maxDistance)
             {
-                Vector3 normalized = (position3 - vector2).normalized;
-                position3 = vector2 + normalized * this.m_maxDistance;
+                Vector3 fromTarget = (wispPosition - targetPosition).normalized;
+                wispPosition = targetPosition + fromTarget * this.m_maxDistance;
             }
-            Vector3 normalized2 = (vector2 - position3).normalized;
+            Vector3 toTarget = (targetPosition - wispPosition).normalized;
             // Acceleration points toward the target. Speed is clamped to 80 before the character's
             // velocity is added, so the final speed can exceed that cap.
-            this.m_wispVel += normalized2 * this.m_wispAcceleration * dt;
+            this.m_wispVel += toTarget * this.m_wispAcceleration * dt;
             if (this.m_wispVel.magnitude > this.m_wispMaxSpeed)
             {
                 this.m_wispVel = this.m_wispVel.normalized * this.m_wispMaxSpeed;
@@ -104,8 +104,8 @@ namespace MagicRevamp.SE
             // Friction is applied per frame, not per second. 3 % of velocity is lost each update
             // regardless of frame rate.
             this.m_wispVel -= this.m_wispVel * this.m_wispFriction;
-            Vector3 position4 = position3 + this.m_wispVel * dt;
-            this.m_wispInstance.transform.position = position4;
+            Vector3 newPosition = wispPosition + this.m_wispVel * dt;
+            this.m_wispInstance.transform.position = newPosition;
             Quaternion rotation = this.m_wispInstance.transform.rotation;
             // Rotates by a fixed angle every frame. The 0.5321 factor on Z keeps the spin from
             // lining up with X.
