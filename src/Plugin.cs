@@ -108,8 +108,7 @@ namespace MagicRevamp
 
             // Patches every [HarmonyPatch] class in this assembly, including the Hud, Humanoid and
             // ItemDrop patches.
-            Assembly assembly = Assembly.GetExecutingAssembly();
-            _harmony.PatchAll(assembly);
+            _harmony.PatchAll(Assembly.GetExecutingAssembly());
 
             ConfigWatcher();
         }

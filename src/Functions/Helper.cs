@@ -9,20 +9,19 @@ public static class Helper
     
     public static float tFloat(this float value, int digits)
     {
-        double mult = Math.Pow(10.0, (double)digits);
+        double mult = Math.Pow(10.0, digits);
         // Truncates toward zero, e.g. 3.789 with 2 digits gives 3.78 and -3.789 gives -3.78.
-        double result = Math.Truncate(mult * (double)value)/ mult;
-        return (float)result;
+        return (float)(Math.Truncate(mult * value) / mult);
     }
     public static SE_Stats CreateCooldown(string effectName, string name, Sprite icon)
     {
-        SE_Stats SE = ScriptableObject.CreateInstance<SE_Stats>();
-        SE.name = effectName;
-        SE.m_name = name;
-        SE.m_tooltip = name;
-        SE.m_icon = icon;
+        SE_Stats statusEffect = ScriptableObject.CreateInstance<SE_Stats>();
+        statusEffect.name = effectName;
+        statusEffect.m_name = name;
+        statusEffect.m_tooltip = name;
+        statusEffect.m_icon = icon;
 
-        return SE;
+        return statusEffect;
     }
     
     private static int RandomValue(this int value)

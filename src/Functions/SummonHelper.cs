@@ -46,7 +46,7 @@ namespace MagicRevamp.Functions
 
             Create(zNetScene, "StoneGolem", "BMR_SummonStoneGolem", "$bmr_summonstonegolem", 820f, new Vector3(1.2f, 1.2f, 1.2f), new Color(0.2f, 0.3f, 0.4f));
 
-            Create(zNetScene, "Fenring_Cultist", "BMR_SummonFenring_Cultist", "$bmr_summonfenring_cultist", 220f, new Vector3(1.2f, 1.2f, 1.2f), new Color((float)0.2, (float)0.3, (float)0.4));
+            Create(zNetScene, "Fenring_Cultist", "BMR_SummonFenring_Cultist", "$bmr_summonfenring_cultist", 220f, new Vector3(1.2f, 1.2f, 1.2f), new Color(0.2f, 0.3f, 0.4f));
 
             Create(zNetScene, "Bat", "BMR_SummonBat", "$bmr_summonbat", 30f, new Vector3(2f, 2f, 2f), new Color(0, 1, 0));
 
@@ -126,7 +126,7 @@ namespace MagicRevamp.Functions
             RemoveComponent(newPrefab, typeof(Procreation));
 
             // Set up Tameable component
-            if (!(bool)newPrefab.GetComponent<Tameable>())
+            if (!newPrefab.GetComponent<Tameable>())
             {
                 Tameable tameable = newPrefab.AddComponent<Tameable>();
                 tameable.m_startsTamed = true;
