@@ -97,10 +97,10 @@ public static class ConfigSetup {
             // The section name is the localized, trimmed display name, not a fixed key. A player
             // on another language therefore gets different section names, and values saved under
             // the old names are not matched.
-            string tempName = Localization.instance.Localize("$bmr_scroll_firewisp").Trim();
+            string fireWispName = Localization.instance.Localize("$bmr_scroll_firewisp").Trim();
             // The default is 900 and the range is 60 to 3600. BepInEx's AcceptableValueRange keeps
             // the value inside those bounds.
-            _fireWispDuration = Plugin._instance.config(tempName,"Duration",900f, new ConfigDescription("How long will the fire wisp will light your way.",new AcceptableValueRange<float>(60,3600)));
+            _fireWispDuration = Plugin._instance.config(fireWispName,"Duration",900f, new ConfigDescription("How long will the fire wisp will light your way.",new AcceptableValueRange<float>(60,3600)));
       }
 
       /// <summary>

@@ -34,7 +34,7 @@ public static class CycleSpells
 
         // Cycling needs at least two distinct scrolls; with zero or one the player gets a message
         // and nothing is equipped.
-        switch (CountSpellStacks())
+        switch (CountUniqueSpells())
         {
             case 0:
                 localPlayer.Message(MessageHud.MessageType.Center, "<size=28>$bmr_nospellinventory</size>");
@@ -91,15 +91,15 @@ public static class CycleSpells
         }
     }
 
-    private static int CountSpellStacks()
+    private static int CountUniqueSpells()
     {
         int spellItems = 0;
         var uniqueSpells = new List<string>();
         // Counts distinct scroll names, not stacks; two stacks of one scroll count once, since the
         // Where lambda sees names added by earlier iterations.
-        foreach (ItemDrop.ItemData _ in Player.m_localPlayer.GetInventory().GetAllItems().Where(item => item.m_shared.m_itemType == ItemDrop.ItemData.ItemType.Ammo && item.m_shared.m_name.StartsWith("$bmr_scroll_") && !uniqueSpells.Contains(item.m_shared.m_name)))
+        foreach (ItemDrop.ItemData spell in Player.m_localPlayer.GetInventory().GetAllItems().Where(item => item.m_shared.m_itemType == ItemDrop.ItemData.ItemType.Ammo && item.m_shared.m_name.StartsWith("$bmr_scroll_") && !uniqueSpells.Contains(item.m_shared.m_name)))
         {
-            uniqueSpells.Add(_.m_shared.m_name);
+            uniqueSpells.Add(spell.m_shared.m_name);
             ++spellItems;
         }
         return spellItems;
@@ -119,13 +119,13 @@ public static class CycleSpells
             return player.GetInventory().GetAmmoItem(player.GetCurrentWeapon().m_shared.m_ammoType);
         }
 
-        int slotPosition = CalculateSpells(player.GetAmmoItem());
+        int slotPosition = GetSlotIndex(player.GetAmmoItem());
         int shallowestSlot = -1;
         ItemDrop.ItemData itemInShallowestSlot = null;
         foreach (ItemDrop.ItemData spellData in player.GetInventory().GetAllItems().Where(item => item.m_shared.m_itemType == ItemDrop.ItemData.ItemType.Ammo && item.m_shared.m_ammoType == player.GetCurrentWeapon().m_shared.m_ammoType && item.m_shared.m_name.StartsWith("$bmr_scroll_") && !uniqueSpells.Contains(item.m_shared.m_name)))
         {
             uniqueSpells.Add(spellData.m_shared.m_name);
-            int slotValue = CalculateSpells(spellData);
+            int slotValue = GetSlotIndex(spellData);
             // First candidate above the current slot seeds the search; later ones replace it only
             // when nearer.
             if (slotValue > slotPosition && shallowestSlot == -1)
@@ -151,5 +151,5 @@ public static class CycleSpells
     /// <summary>
     /// Row-major slot index, e.g. width 8 and position (3,2) gives 2*8+3 = 19.
     /// </summary>
-    private static int CalculateSpells(ItemDrop.ItemData item) => item.m_gridPos.y * Player.m_localPlayer.GetInventory().GetWidth() + item.m_gridPos.x;
+    private static int GetSlotIndex(ItemDrop.ItemData item) => item.m_gridPos.y * Player.m_localPlayer.GetInventory().GetWidth() + item.m_gridPos.x;
 }
